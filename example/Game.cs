@@ -24,6 +24,7 @@ public class Game
     private readonly HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
     private readonly Sprite[] rocks = { Blank("greenRock"), Blank("magentaRock"), Blank("whiteRock") };
     private readonly Sprite buttonSprite = Blank("button");
+    private readonly Sprite lockedSprite = Blank("locked");
     private readonly GameObject defaultStone;
     private readonly StonesSpritesAndValues stoneData = new StonesSpritesAndValues();
     private int scene;
@@ -140,6 +141,36 @@ public class Game
             AddButton("Shop", menu.ShopSceneLoad);
             AddButton("Wardrobe", menu.WardRobeSceneLoad);
         }
+        else if (index == 1)
+        {
+            ShopFunctionality shop = Add("ShopList").AddComponent<ShopFunctionality>();
+            Set(shop, "stoneData", stoneData);
+            Set(shop, "TextPro", stones.GetComponent<TextMeshProUGUI>());
+            Set(shop, "shopButtons", Slots("Buy", shop.BuyButtonPressed));
+            AddButton("Back", shop.LoadMainGameScene);
+        }
+        else
+        {
+            WardrobeScript wardrobe = Add("Skins").AddComponent<WardrobeScript>();
+            Set(wardrobe, "stoneData", stoneData);
+            Set(wardrobe, "skinButtons", Slots("Skin", wardrobe.OnSkinButtonSelected));
+            Set(wardrobe, "lockedStoneSprite", lockedSprite);
+            Set(wardrobe, "defaultStone", defaultStone);
+            Set(wardrobe, "defaultStoneSprite", new List<Sprite>(rocks));
+            AddButton("Back", wardrobe.ReturnToMainGame);
+        }
+    }
+
+    // One button for each entry of the data asset, paired index for index.
+    private List<Button> Slots(string name, Action<int> press)
+    {
+        List<Button> buttons = new List<Button>();
+        for (int i = 0; i < stoneData.stonesToSpawn.Count; i++)
+        {
+            int slot = i;
+            buttons.Add(AddButton(name + i, () => press(slot)));
+        }
+        return buttons;
     }
 
     // One frame: stones fall and meet the collector or leave the view, then Start and Update.
@@ -153,8 +184,6 @@ public class Game
         foreach (GameObject stone in SceneManager.objects.FindAll(go => go.tag == "Stone"))
         {
             Vector3 p = stone.transform.position;
-            p.y -= FallSpeed * Step;
-            stone.transform.position = p;
             if (collector != null && Math.Abs(p.x - collector.transform.position.x) <= CollectorHalfWidth
                 && Math.Abs(p.y - collector.transform.position.y) <= CollectorHalfHeight)
             {
@@ -164,6 +193,8 @@ public class Game
             {
                 Send(stone, "OnBecameInvisible");
             }
+            p.y -= FallSpeed * Step;
+            stone.transform.position = p;
         }
         List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         foreach (GameObject go in SceneManager.objects)

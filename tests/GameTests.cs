@@ -76,4 +76,47 @@ public class GameTests : IDisposable
     {
         Assert.Contains("Counter: " + counter + "\n", Drop(Start(savedStones), 5));
     }
+
+    [Fact]
+    public void ButtonsOpenTheShopAndWardrobeAndReturnWithTheCount()
+    {
+        Game game = Start(7);
+        Assert.StartsWith("--- scene 1\nStones: 7\n", game.Command("click Shop"));
+        Assert.StartsWith("--- scene 0\n", game.Command("click Back"));
+        Assert.StartsWith("--- scene 2\nStones: 7\n", game.Command("click Wardrobe"));
+        Assert.StartsWith("--- scene 0\nStones: 7\n", game.Command("click Back"));
+    }
+
+    [Fact]
+    public void ShopSellsASkinForItsPriceAndRefusesWithTooFewStones()
+    {
+        Game game = Start(30);
+        Assert.Contains("button Buy1: \"10\" sprite blueStone\n", game.Command("click Shop"));
+        string screen = game.Command("click Buy1");
+        Assert.Contains("Stones: 20\n", screen);
+        Assert.Contains("button Buy1: \"PURCHASED\" sprite blueStone (can't be pressed)\n", screen);
+        screen = game.Command("click Buy2");
+        Assert.Contains("Stones: 20\n", screen);
+        Assert.Contains("button Buy2: \"50\" sprite goldStone\n", screen);
+        Assert.Equal(1, PlayerPrefs.GetInt("savedSkinStone"));
+    }
+
+    [Fact]
+    public void WardrobeUnlocksTheBoughtSkinAndTheChosenSkinIsSpawned()
+    {
+        Game game = Start(10);
+        game.Command("click Shop");
+        game.Command("click Buy1");
+        game.Command("click Back");
+        string screen = game.Command("click Wardrobe");
+        Assert.Contains("button Skin1: \"Skin1\" sprite blueStone\n", screen);
+        Assert.Contains("button Skin2: \"Skin2\" sprite locked (can't be pressed)\n", screen);
+        game.Command("click Skin0");
+        game.Command("click Back");
+        Assert.Matches("sprite (greenRock|magentaRock|whiteRock)\n", game.Command("tap 240 500"));
+        game.Command("click Wardrobe");
+        game.Command("click Skin1");
+        game.Command("click Back");
+        Assert.Contains("stone at (0.00, 1.25) sprite blueStone\n", game.Command("tap 240 500"));
+    }
 }
