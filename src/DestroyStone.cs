@@ -13,7 +13,13 @@ public class DestroyStone : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-
+        // A count of 1000 or more, loaded or kept from another scene, sets the digits to go on from.
+        if (stones >= 1000)
+        {
+            beforeComma = stones / 1000;
+            afterCommaHundreds = stones / 100 % 10;
+            afterCommaDecimals = stones / 10 % 10;
+        }
     }
 
     // Update is called once per frame

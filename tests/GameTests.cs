@@ -72,9 +72,10 @@ public class GameTests : IDisposable
     [InlineData(1005, "1,01K")]
     [InlineData(1095, "1,10K")]
     [InlineData(1995, "2,00K")]
-    public void CounterSwitchesToTheKFormFrom1000(int savedStones, string counter)
+    [InlineData(1500, "1,51K", 10)]
+    public void CounterSwitchesToTheKFormFrom1000(int savedStones, string counter, int dropped = 5)
     {
-        Assert.Contains("Counter: " + counter + "\n", Drop(Start(savedStones), 5));
+        Assert.Contains("Counter: " + counter + "\n", Drop(Start(savedStones), dropped));
     }
 
     [Fact]
