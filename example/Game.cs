@@ -12,7 +12,7 @@ using UnityEngine.UI;
 
 public class Game
 {
-    public const string Usage = "commands: tap X Y | wait SECONDS | click NAME";
+    private const string Usage = "commands: tap X Y | wait SECONDS | click NAME";
     private const float Step = 0.02f;
     private const float FallSpeed = 5;
     // The collector's area in world units, around its position at the bottom of the view.

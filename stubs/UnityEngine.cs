@@ -245,6 +245,10 @@ namespace UnityEngine
         public static void SetInt(string key, int value)
         {
             Dictionary<string, int> values = Load();
+            if (values.TryGetValue(key, out int old) && old == value)
+            {
+                return;
+            }
             values[key] = value;
             File.WriteAllLines(savePath, values.Select(pair => pair.Key + "=" + pair.Value));
         }
