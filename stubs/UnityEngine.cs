@@ -219,17 +219,33 @@ namespace UnityEngine
     // Keeps ints in a plain file of "key=value" lines, so that a later run reads them.
     public static class PlayerPrefs
     {
-        public static string savePath = "playerprefs.txt";
+        private static string file = "playerprefs.txt";
+        private static Dictionary<string, int> values;
 
+        // Setting the file reads it again on the next access.
+        public static string savePath
+        {
+            get => file;
+            set
+            {
+                file = value;
+                values = null;
+            }
+        }
+
+        // The file is read once; the scripts read and write the count every frame.
         private static Dictionary<string, int> Load()
         {
-            Dictionary<string, int> values = new Dictionary<string, int>();
-            if (File.Exists(savePath))
+            if (values == null)
             {
-                foreach (string line in File.ReadAllLines(savePath))
+                values = new Dictionary<string, int>();
+                if (File.Exists(file))
                 {
-                    string[] pair = line.Split('=');
-                    values[pair[0]] = int.Parse(pair[1]);
+                    foreach (string line in File.ReadAllLines(file))
+                    {
+                        string[] pair = line.Split('=');
+                        values[pair[0]] = int.Parse(pair[1]);
+                    }
                 }
             }
             return values;
@@ -244,13 +260,12 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value)
         {
-            Dictionary<string, int> values = Load();
-            if (values.TryGetValue(key, out int old) && old == value)
+            if (Load().TryGetValue(key, out int old) && old == value)
             {
                 return;
             }
             values[key] = value;
-            File.WriteAllLines(savePath, values.Select(pair => pair.Key + "=" + pair.Value));
+            File.WriteAllLines(file, values.Select(pair => pair.Key + "=" + pair.Value));
         }
     }
 }
