@@ -100,6 +100,8 @@ public class GameTests : IDisposable
         Assert.Contains("Stones: 20\n", screen);
         Assert.Contains("button Buy2: \"50\" sprite goldStone\n", screen);
         Assert.Equal(1, PlayerPrefs.GetInt("savedSkinStone"));
+        game.Command("click Back");
+        Assert.Contains("button Buy1: \"PURCHASED\" sprite blueStone (can't be pressed)\n", game.Command("click Shop"));
     }
 
     [Fact]
