@@ -47,11 +47,11 @@ public class DestroyStone : MonoBehaviour
             {
                 TextPro.text = beforeComma +","+ afterCommaHundreds + afterCommaDecimals + "K";
             }
-            if (stones > 1000 && stones < 10000)
+            if (stones > 1000)
             {
                 // Each full thousand bumps the leading digit and resets the other two, e.g. 2000
                 // shows "2,00K".
-                if (stones == 2000 || stones == 3000 || stones == 4000 || stones == 5000 || stones == 6000 || stones == 7000 || stones == 8000 || stones == 9000)
+                if (stones % 1000 == 0)
                 {
                     
                         beforeComma++;
